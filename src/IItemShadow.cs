@@ -1,0 +1,7 @@
+/// <summary>
+/// Implemented by items that set up their own shadow.
+/// </summary>
+public interface IitemShadow
+{
+    void SetUpShadow();
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Sound types for enemy actions.
+/// </summary>
+public enum MusicEnemy
+{
+    CollHit,
+    CollKick,
+    CollKnock,
+    FlyStick,
+    Threatened
+}

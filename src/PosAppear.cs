@@ -1,0 +1,8 @@
+/// <summary>
+/// The screen side something appears on.
+/// </summary>
+public enum PosAppear
+{
+    Left,
+    Right
+}

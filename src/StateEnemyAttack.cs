@@ -1,0 +1,10 @@
+/// <summary>
+/// Enemy attack kinds; None means no attack.
+/// </summary>
+public enum StateEnemyAttack
+{
+    Hit,
+    Kick,
+    Knock,
+    None
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Kinds of item that can be picked up.
+/// </summary>
+public enum TypeItem
+{
+    Coin,
+    Power,
+    Heart
+}
