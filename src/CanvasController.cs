@@ -341,6 +341,8 @@ public class CanvasController : MonoBehaviour
 
     public void AddCompo(float valueAdd)
     {
+        IncreaseValue(iCompo, COMPO_MAX, compoCurrent, valueAdd);
+
         // Reaching COMPO_MAX clamps the meter and arms the special attack.
         if (compoCurrent + valueAdd >= COMPO_MAX)
         {
@@ -351,8 +353,6 @@ public class CanvasController : MonoBehaviour
         {
             compoCurrent += valueAdd;
         }
-
-        IncreaseValue(iCompo, COMPO_MAX, compoCurrent, valueAdd);
     }
 
     /// <summary>
@@ -380,7 +380,7 @@ public class CanvasController : MonoBehaviour
     {
         // Disarming first stops the button from taking a second press during the sequence.
         SetupCompo(false);
-        Decrease(iCompo, COMPO_MAX, compoCurrent, COMPO_MAX);
+        DecreaseValue(iCompo, COMPO_MAX, compoCurrent, COMPO_MAX);
         StartCoroutine(CompoSequence());
     }
 

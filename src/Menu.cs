@@ -9,16 +9,16 @@ public class Menu : MonoBehaviour
 	public AudioSource audioMenu;
     private ManagerMusic managerMusic;
 	/// <summary>
-	/// Static, so it survives scene reloads and only the first menu load keeps its music.
+	/// Static, so it survives scene reloads: the kept menu music, null once it is destroyed.
 	/// </summary>
-	private static bool checkBeLoaded;
+	private static AudioSource audioMenuKept;
 
     void Start ()
 	{   
 		managerMusic = ManagerMusic.GetInstance ();
 		audioClick = gameObject.GetComponent<AudioSource> ();
-		if (checkBeLoaded == false) {
-			checkBeLoaded = true;
+		if (audioMenuKept == null) {
+			audioMenuKept = audioMenu;
 			// Keeps the menu music playing across scene changes.
 			DontDestroyOnLoad (audioMenu.gameObject);
 
@@ -26,7 +26,7 @@ public class Menu : MonoBehaviour
 			audioMenu.Play ();
 
 		} else {
-			// On later menu loads, drop this scene's copy so only the persistent music plays.
+			// While a kept copy is left, drop this scene's copy so only the persistent music plays.
 			DestroyImmediate (audioMenu.gameObject);
 		}
 	}

@@ -17,9 +17,9 @@ public class SoulSpawn : MonoBehaviour {
 		while(true) {
 			// Integer Random.Range excludes the max, so the wait is 2 or 3 seconds.
 			yield return new WaitForSeconds(Random.Range(2,4));
-			// Integer range 2..4 picks pooling types 2, 3 or 4; the enum order must keep skull
+			// Integer range 3..5 picks pooling types 3, 4 or 5; the enum order must keep skull
 			// types there.
-			GameObject skull = poolingController.GetGoPooling((TypePooling)(Random.Range(2,5)));
+			GameObject skull = poolingController.GetGoPooling((TypePooling)(Random.Range(3,6)));
 			skull.SetActive(true);
 
 			// Values 0 and 3 to 5 fall to the default branch, so the lowest row comes up most

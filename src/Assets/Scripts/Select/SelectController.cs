@@ -289,15 +289,14 @@ namespace Assets.Scripts.Select
             levelInText.GetComponent<Text>().text = cellInFact + string.Empty;
             levelInText.SetActive(true);
 
-            // Stars are looked up by cell index within the two panels, not by the level number
-            // shown.
-            int countStar = scoreInformation.GetNumberStar(cell);
+            // Stars are looked up by the cell's own level: its one-based label less one.
+            int countStar = scoreInformation.GetNumberStar(cellInFact - 1);
             Image[] images = levels[cell].GetComponentsInChildren<Image>();
-            // Starts at 1 to skip the cell's own Image; countStar must not exceed the number of
-            // star images.
-            for (int i = 1; i <= countStar; i++)
+            // Starts at 1 to skip the cell's own Image; stars past countStar turn white again, as
+            // the panel may have shown another page.
+            for (int i = 1; i < images.Length; i++)
             {
-                images[i].sprite = starYellow;
+                images[i].sprite = i <= countStar ? starYellow : starWhite;
             }
         }
 
