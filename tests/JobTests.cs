@@ -15,6 +15,7 @@ public class JobTests : GameTest
         AudioSource music = Get<AudioSource>("BGMenu");
         Assert.True(music.isPlaying);
         Assert.Equal(0.4f, music.volume);
+        Assert.NotEqual(Vector3.zero, Find("BtnPlay").transform.position);
         Vector3 sword = Find("LightSword").transform.position;
         Run("wait 0.6");
         Assert.False(Shown("Eyes"));
