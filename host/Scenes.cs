@@ -299,9 +299,10 @@ public static class Scenes
         managerEnemy._Dynamic = Go("_Dynamic").transform;
 
         GameObject goSoul = Go("SoulSpawn");
-        goSoul.AddComponent<SoulSpawn>().tranPosSoul = new Transform[3];
+        SoulSpawn soulSpawn = goSoul.AddComponent<SoulSpawn>();
+        soulSpawn.tranPosSoul = new Transform[3];
         for (int i = 0; i < 3; i++)
-            goSoul.GetComponent<SoulSpawn>().tranPosSoul[i] = At(Go("SoulRow" + i, goSoul), 0, 3 - i).transform;
+            soulSpawn.tranPosSoul[i] = At(Go("SoulRow" + i, goSoul), 0, 3 - i).transform;
     }
 
     private static GameObject PoolPrefab(TypePooling kind)

@@ -106,7 +106,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>host: the active objects of the scene, depth-first, with their depth.</summary>
+        /// <summary>host: the active objects of the scene, depth-first.</summary>
         public static IEnumerable<GameObject> Active()
         {
             foreach (GameObject root in roots.ToArray())

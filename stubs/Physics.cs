@@ -107,11 +107,13 @@ namespace UnityEngine
             int ground = LayerMask.NameToLayer("Ground");
             List<GameObject> floors = new List<GameObject>();
             List<Rigidbody2D> bodies = new List<Rigidbody2D>();
-            foreach (Collider2D collider in Colliders())
-                if (!collider.isTrigger && collider.gameObject.layer == ground && collider.GetComponent<Rigidbody2D>() == null)
-                    floors.Add(collider.gameObject);
             foreach (GameObject gameObject in Engine.Active())
+            {
                 bodies.AddRange(gameObject.GetComponents<Rigidbody2D>());
+                foreach (Collider2D collider in gameObject.GetComponents<Collider2D>())
+                    if (!collider.isTrigger && gameObject.layer == ground && gameObject.GetComponent<Rigidbody2D>() == null)
+                        floors.Add(gameObject);
+            }
             foreach (Rigidbody2D body in bodies)
             {
                 Vector3 at = body.transform.position;
