@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
@@ -158,6 +159,9 @@ public static class Host
             text += " at " + position;
         if (gameObject.transform.rotation.eulerAngles.z != 0)
             text += " turned " + Format(gameObject.transform.rotation.eulerAngles.z);
+        Vector3 scale = gameObject.transform.localScale;
+        if (scale.x != 1 || scale.y != 1)
+            text += " scale " + (Vector2)scale;
         foreach (Component component in gameObject.GetComponents<Component>())
         {
             if (component is Text label)
@@ -167,8 +171,13 @@ public static class Host
                     + (picture.raycastTarget ? string.Empty : " off");
             else if (component is Slider slider)
                 text += " value " + Format(slider.value);
-            else if (component is Animator animator && animator.state != null)
-                text += " state " + animator.state;
+            else if (component is Animator animator)
+            {
+                if (animator.state != null)
+                    text += " state " + animator.state;
+                foreach (KeyValuePair<string, object> parameter in animator.values)
+                    text += " " + parameter.Key + "=" + (parameter.Value is float number ? Format(number) : parameter.Value);
+            }
             else if (component is AudioSource audio && audio.isPlaying)
                 text += " plays " + Name(audio.clip) + " at " + Format(audio.volume);
             else if (component is SpriteRenderer sprite)

@@ -220,7 +220,7 @@ namespace UnityEngine
     public class Transform : Component
     {
         private Vector3 worldPosition;
-        public Vector3 localScale = new Vector3(1, 1, 1);
+        private Vector3 scale = new Vector3(1, 1, 1);
         public Quaternion rotation = Quaternion.identity;
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -237,6 +237,26 @@ namespace UnityEngine
             worldPosition = worldPosition + delta;
             foreach (Transform child in children)
                 child.Shift(delta);
+        }
+
+        /// <summary>Changing it mirrors and stretches the children about this position by the ratio of new to old scale.</summary>
+        public Vector3 localScale
+        {
+            get { return scale; }
+            set
+            {
+                Vector2 ratio = new Vector2(scale.x == 0 ? 1 : value.x / scale.x, scale.y == 0 ? 1 : value.y / scale.y);
+                scale = value;
+                foreach (Transform child in children)
+                    child.Stretch(worldPosition, ratio);
+            }
+        }
+
+        private void Stretch(Vector3 about, Vector2 ratio)
+        {
+            worldPosition = new Vector3(about.x + (worldPosition.x - about.x) * ratio.x, about.y + (worldPosition.y - about.y) * ratio.y, worldPosition.z);
+            foreach (Transform child in children)
+                child.Stretch(about, ratio);
         }
 
         /// <summary>Setting the parent keeps the world position.</summary>

@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine's 2D physics, not the engine: gravity and velocity move bodies,
-// colliders on the layer "Ground" are flat floors, rays look down at colliders as flat lines.
+// colliders on the layer "Ground" are flat floors whose friction slows resting bodies, rays look
+// down at colliders as flat lines.
 // Other contacts come from the host (Engine.Touch).
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -75,6 +77,8 @@ namespace UnityEngine
     public static class Physics2D
     {
         public const float Gravity = -9.81f;
+        /// <summary>The engine's default friction of a body resting on a floor.</summary>
+        internal const float Friction = 0.4f;
 
         /// <summary>The first active collider on a masked layer within distance along a downward ray.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
@@ -101,7 +105,7 @@ namespace UnityEngine
             return found;
         }
 
-        /// <summary>One fixed step: gravity, motion, and landing on or rising off a floor.</summary>
+        /// <summary>One fixed step: gravity, motion, landing on or rising off a floor, and friction on it.</summary>
         internal static void Step()
         {
             int ground = LayerMask.NameToLayer("Ground");
@@ -128,6 +132,7 @@ namespace UnityEngine
                 {
                     y = below.transform.position.y;
                     body.velocity.y = 0;
+                    body.velocity.x -= Math.Sign(body.velocity.x) * Math.Min(Math.Abs(body.velocity.x), Friction * -Gravity * Engine.FixedStep);
                     if (body.floor == null)
                     {
                         body.floor = below;

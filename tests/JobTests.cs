@@ -165,10 +165,11 @@ public class JobTests : GameTest
         Assert.InRange(player.position.x, 4.5f, 5.5f);
         Assert.Equal(player.position.x, Camera.main.transform.position.x);
         Assert.Equal(-player.position.x / 10, Find("Bg1").transform.position.x, 1);
+        float running = body.velocity.x;
         Run("release Right");
-        while (body.velocity.x == 5)
+        for (int frame = 0; frame < 3 && body.velocity.x == running; frame++)
             Run("wait 0.02");
-        Assert.Equal(3, body.velocity.x);
+        Assert.InRange(body.velocity.x, running - 2.1f, running - 2);
         Run("wait 0.1");
         Assert.Equal(0, body.velocity.x);
 
