@@ -403,12 +403,11 @@ public class CanvasController : MonoBehaviour
                 hand.SetActive(true);
             }
 
-            blink = Blink(eye);
-            StartCoroutine(blink);
-
-            // Arming again while armed does not restart the mouth sound.
+            // Arming again while armed does not start another blink or restart the mouth sound.
             if (attentCompo == null)
             {
+                blink = Blink(eye);
+                StartCoroutine(blink);
                 attentCompo = AttentCompo(mouth);
                 StartCoroutine(attentCompo);
             }

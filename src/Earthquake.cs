@@ -25,15 +25,16 @@ public class Earthquake : MonoBehaviour
 
 	/// <summary>
 	/// Each run flips the phase, waits for it, then starts a fresh coroutine. The first run begins
-	/// shaking for timeEarthquake seconds. posStart is re-captured at every phase change.
+	/// shaking for timeEarthquake seconds. posStart is re-captured as each shaking phase begins,
+	/// while the object is at rest.
 	/// </summary>
 	IEnumerator Shake ()
 	{
-		posStart = tranBtnPlay.position;
 		if (isEarthquake) {
 			time = timeNotEarthquake;
 			isEarthquake = false;
 		} else {
+			posStart = tranBtnPlay.position;
 			time = timeEarthquake;	
 			isEarthquake = true;
 		}

@@ -95,7 +95,9 @@ public class FinishGame : MonoBehaviour
 
         GamePreferences.GetInstance().SetUnlockLevel(SelectController.levelSelect);
 
-        SelectController.levelSelect++;
+        // The last level has no next, so it is played again.
+        if (SelectController.levelSelect < SelectController.NUMB_LEVEL - 1)
+            SelectController.levelSelect++;
         CanvasController.isGameOverOrNext = false;
         StartCoroutine(LoadSence.GetInstance().LoadSynSence(Application.loadedLevel, ConstantValue.TIME_LOAD_SCENE));
     }

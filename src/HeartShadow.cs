@@ -20,7 +20,7 @@ public class HeartShadow : MonoBehaviour, IitemShadow {
 
 		float rotateZ = tranHeart.rotation.eulerAngles.z;
 		tranShadow.gameObject.SetActive(true);
-		tranShadow.Rotate(new Vector3(0,0, -rotateZ));
+		tranShadow.rotation = Quaternion.identity;
 
 		// Angles outside these bands leave the shadow where it was.
 		if(rotateZ > 15 && rotateZ < 30) 

@@ -94,7 +94,7 @@ public class Item : MonoBehaviour {
 	 */
 	private void OnCollisionEnter2D(Collision2D coll) {
 		if(coll.gameObject.tag == "Ground") {
-			if(!shadow.activeInHierarchy)
+			if(!shadow.activeInHierarchy && spriteItem.enabled)
 				GetComponent<IitemShadow>().SetUpShadow();
 			// Only the first landing plays the drop sound and starts the timer; later bounces do
 			// not.

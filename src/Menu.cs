@@ -22,7 +22,7 @@ public class Menu : MonoBehaviour
 			// Keeps the menu music playing across scene changes.
 			DontDestroyOnLoad (audioMenu.gameObject);
 
-			audioMenu.volume = managerMusic.GetMusicNormal ();
+			audioMenu.volume = managerMusic.GetMusicBG ();
 			audioMenu.Play ();
 
 		} else {

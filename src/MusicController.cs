@@ -186,7 +186,7 @@ public class MusicController : MonoBehaviour,IMusicController {
 		{
 			
 			audioSources[indexLast].loop = false;
-			audioSources[indexLast].volume = 0.1f;
+			audioSources[indexLast].volume = 0.1f * volumeMusicBg;
 			audioSources[indexLast].clip = audioNextLevel;
 			audioSources[indexLast].Play();
 		}

@@ -31,6 +31,6 @@ public class PowerShadow : MonoBehaviour, IitemShadow {
 		else if(rotateZ > 265 && rotateZ < 275)
 			tranShadow.position = tranPosShawdow[4].position;
 
-		tranShadow.Rotate(new Vector3(0,0, -rotateZ));
+		tranShadow.rotation = Quaternion.identity;
 	}
 }

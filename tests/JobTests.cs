@@ -10,7 +10,7 @@ public class JobTests : GameTest
     [Fact]
     public void Menu_PlaysTheKeptMusicAndLoadsTheLevelSelectAfterItsDelay()
     {
-        PlayerPrefs.SetFloat("MusicNormal", 0.4f);
+        PlayerPrefs.SetFloat("MusicBG", 0.4f);
         Run("wait 0.5");
         AudioSource music = Get<AudioSource>("BGMenu");
         Assert.True(music.isPlaying);
@@ -309,6 +309,13 @@ public class JobTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("LOCK1", 0));
         Assert.Equal("Lv : 2", Text("TxtLevel"));
         Assert.Equal("0 / 2", Text("TxtEnemy"));
+
+        PlayLevel(59);
+        Run("wait 0.1");
+        for (int i = 0; i < 100 && !CanvasController.isGameOverOrNext; i++)
+            Get<CanvasController>("GameController").MinusEnemyDie();
+        Run("wait 5", "click FinishNext", "wait 0.8");
+        Assert.Equal("Lv : 60", Text("TxtLevel"));
     }
 
     [Fact]

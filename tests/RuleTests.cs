@@ -44,6 +44,9 @@ public class RuleTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("LOCK2", 0));
         PlayerPrefs.SetInt("LOCK3", 1);
         Assert.Equal(1, preferences.GetLevelMax());
+        for (int i = 1; i <= SelectController.NUMB_LEVEL; i++)
+            PlayerPrefs.SetInt("LOCK" + i, 1);
+        Assert.Equal(59, preferences.GetLevelMax());
     }
 
     [Fact]

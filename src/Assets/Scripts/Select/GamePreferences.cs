@@ -30,9 +30,10 @@ namespace Assets.Scripts.Select
 		public int GetLevelMax()
 		{
 			// Level i is unlocked when "LOCK" + i is 1. The result counts consecutive unlocked
-			// levels from 1: LOCK1 and LOCK2 set with LOCK3 unset gives 2.
+			// levels from 1: LOCK1 and LOCK2 set with LOCK3 unset gives 2. It stops at the last
+			// level, NUMB_LEVEL - 1, even after finishing that one sets one flag more.
 			int valueLock = 0;
-			int levelMax = SelectController.NUMB_LEVEL;
+			int levelMax = SelectController.NUMB_LEVEL - 1;
 
 			for(int i = 1 ; i < SelectController.NUMB_LEVEL +1 ; i++)
 			{
