@@ -8,7 +8,7 @@ public class AutoDisable : MonoBehaviour
     /// <summary>
     /// Start this with StartCoroutine; after timeDisable whole seconds it deactivates this object.
     /// </summary>
-    public IEnumerator Diable()
+    public IEnumerator Disable()
     {
         yield return new WaitForSeconds(timeDisable);
         gameObject.SetActive(false);

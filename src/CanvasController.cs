@@ -456,7 +456,7 @@ public class CanvasController : MonoBehaviour
         pooling.transform.parent = play.transform;
         // This is started on this controller, because a coroutine cannot start on the pooled
         // object while it is inactive.
-        StartCoroutine(pooling.GetComponent<AutoDisable>().Diable());
+        StartCoroutine(pooling.GetComponent<AutoDisable>().Disable());
         pooling.SetActive(true);
 
         yield return new WaitForSeconds(1f);

@@ -9,7 +9,7 @@ public class ConstantValue {
 	public static readonly int VALUE_ADD_POWER = 10;
 	public static readonly int VALUE_ADD_HEART = 15;
 
-	public static readonly float TIME_AUT0_DELETE_ITEM = 5f;
+	public static readonly float TIME_AUTO_DELETE_ITEM = 5f;
 	/// <summary>
 	/// Impulse for drops thrown left or right: one unit sideways, five up.
 	/// </summary>

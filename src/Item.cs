@@ -122,7 +122,7 @@ public class Item : MonoBehaviour {
 	 */
 	private IEnumerator AutoDelete() {
 		// After 5 seconds, flickers for 1 second, then returns to the pool.
-		yield return new WaitForSeconds(ConstantValue.TIME_AUT0_DELETE_ITEM);
+		yield return new WaitForSeconds(ConstantValue.TIME_AUTO_DELETE_ITEM);
 		spriteItem.color = new Color(1,1,1,0.5f);
 		yield return new WaitForSeconds(0.2f);
 		spriteItem.color = new Color(1,1,1,0.7f);
