@@ -6,8 +6,7 @@ public class Bg : MonoBehaviour {
     private float yBg1;
 	// Use this for initialization
 	void Start () {
-        Transform bg = gameObject.transform;
-        tranBg1 = bg.GetChild(0);
+        tranBg1 = transform.GetChild(0);
         yBg1 = tranBg1.position.y;
 	}
 	

@@ -54,7 +54,7 @@ public class ManagerEnemy : MonoBehaviour {
 				int posAppear = Random.Range(0,2);
 				int typeEnemy = enemyCanSpawns[indexEnemy];
 				GameObject goEnemy = Instantiate(preEnemy[typeEnemy], 
-				                      tranPosSpawn[posAppear].position, Quaternion.identity) as GameObject;
+				                      tranPosSpawn[posAppear].position, Quaternion.identity);
 				lsEnemy.Add(goEnemy);
 				goEnemy.GetComponent<EnemyControl>().Init((PosAppear)posAppear, 
 				                                          lifeEnemy[typeEnemy], 
@@ -71,7 +71,7 @@ public class ManagerEnemy : MonoBehaviour {
 			int typeEnemy = Random.Range(0, intelligentEnemy.Length); 
 			int posAppear = Random.Range(0,2); 
 			GameObject goEnemy = Instantiate(preEnemy[typeEnemy], 
-			                                 tranPosSpawn[posAppear].position, Quaternion.identity) as GameObject;
+			                                 tranPosSpawn[posAppear].position, Quaternion.identity);
 			goEnemy.GetComponent<EnemyControl>().Init((PosAppear)posAppear, 
 			                                          15, 
 			                                          intelligentEnemy[typeEnemy], 

@@ -496,7 +496,7 @@ public class Play : MonoBehaviour {
 	/// </summary>
 	IEnumerator JumpRevival()
 	{
-		GameObject effect = Instantiate(effectContinue,tranPlayer.position,Quaternion.identity) as GameObject;
+		GameObject effect = Instantiate(effectContinue,tranPlayer.position,Quaternion.identity);
 		yield return new WaitForSeconds(1.5f);
 		Destroy(effect);
 		// play anim jump revival

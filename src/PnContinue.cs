@@ -40,8 +40,7 @@ public class PnContinue : MonoBehaviour {
 	/// </summary>
 	public void AfterAnimation() {
 		if (isChooseYes) {
-			Play script = GameObject.FindGameObjectWithTag("Player").GetComponent<Play>();
-			script.Continue();
+			GameObject.FindGameObjectWithTag("Player").GetComponent<Play>().Continue();
 			canvasController.RunMinusCoin(CanvasController.COIN_TO_PLAY_AGAIN);
 		} else {
 			StartCoroutine(canvasController.GameOverAfterQuest());

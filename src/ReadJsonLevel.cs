@@ -12,15 +12,9 @@ public class ReadJsonLevel {
 		// and reading text throws.
 		TextAsset txtAsset = Resources.Load("Level"+ levelIndex) as TextAsset;
 
-		string strJson = txtAsset.text;
+		JsonData jsonData = JsonMapper.ToObject(txtAsset.text);
 
-		JsonData jsonData = JsonMapper.ToObject(strJson);
-
-		List<Enemy> enemies =  GetEnemys(jsonData["enemys"]);
-		
-		
-
-		return  enemies;
+		return GetEnemys(jsonData["enemys"]);
 		
 	}
 
@@ -39,9 +33,7 @@ public class ReadJsonLevel {
 			int life = int.Parse(helpJsondata["life"].ToString());
 			int intelligent = int.Parse(helpJsondata["intelligent"].ToString());
 
-			Enemy enemy = new Enemy(typeEnemy,numberEnemy,life,intelligent);
-
-			helpEnemy.Add(enemy);
+			helpEnemy.Add(new Enemy(typeEnemy,numberEnemy,life,intelligent));
 		}
 
 		return helpEnemy;

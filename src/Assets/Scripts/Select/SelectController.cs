@@ -88,7 +88,7 @@ namespace Assets.Scripts.Select
         {
             if (Input.GetMouseButtonDown(0))
             {
-                fingerStartPos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                fingerStartPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             }
 
             if (Input.GetMouseButtonUp(0))
@@ -103,7 +103,7 @@ namespace Assets.Scripts.Select
         /// </summary>
         private bool GetInput()
         {
-            Vector2 currentPos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector2 currentPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
             if (Vector2.Distance(fingerStartPos, currentPos) > 0.3f)
             {
