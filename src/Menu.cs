@@ -36,7 +36,7 @@ public class Menu : MonoBehaviour
 		// The volume is read on every click so saved settings changes apply right away.
 		audioClick.volume = managerMusic.GetMusicNormal ();
 		audioClick.Play ();
-		StartCoroutine (LoadSence.GetInstance ().LoadSynSence (1,0.7f));
+		StartCoroutine (LoadSence.GetInstance ().LoadSynSence (1,ConstantValue.TIME_LOAD_SCENE));
 	}
 
 	public void Shop ()
